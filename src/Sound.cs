@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.Audio;
+
+[System.Serializable]
+public class Sound
+{
+    public string name;
+    public AudioClip clip;
+    public bool loop;
+    public AudioMixerGroup mixerGroup;
+
+    /// <summary>
+    /// Inspector ranges. Both variances are total spreads centred on the base value; see
+    /// AudioManager.Play.
+    /// </summary>
+    [Range(0f, 1f)]
+    public float volume = 0.75f;
+    [Range(0f, 1f)]
+    public float volumeVariance = 0.1f;
+    [Range(0.1f, 3f)]
+    public float pitch = 1f;
+    [Range(0f, 1f)]
+    public float pitchVariance = 0.1f;
+
+    /// <summary>
+    /// AudioManager.Awake creates this at runtime, so it is hidden in the inspector.
+    /// </summary>
+    [HideInInspector]
+    public AudioSource source;
+}
