@@ -46,6 +46,7 @@ public class DogController : MonoBehaviour
     void PopulateInfoPanel()
     {
         nameText.text = dog.name;
+        ageText.text = dog.age.ToString();
         attributeText.text = "<b>Needs:</b><br>";
 
         foreach (KeyValuePair<string, string> pair in dog.attributes)
