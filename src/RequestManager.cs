@@ -179,7 +179,8 @@ public class RequestManager : MonoBehaviour
     {
         AudioManager.instance.CancelSound("Timer");
         Request r = activeRequests[0];
-        CloseRequest(r);
+        // Raised like a decline, so the adopt buttons hide as well.
+        Delegates.onRequestClosed(r);
         // Timing out costs 0.5, equal to the worst possible match.
         GameManager.poundRating -= 0.5f;
         Delegates.onRatingUpdate();
