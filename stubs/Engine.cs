@@ -192,17 +192,14 @@ namespace UnityEngine
         public float pitch = 1f;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine("[sound] " + clip?.name + " volume " + volume.ToString("0.00") + " pitch " + pitch.ToString("0.00"));
         }
 
+        // A played line cannot be taken back, so there is nothing to stop.
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 

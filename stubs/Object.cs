@@ -110,8 +110,6 @@ namespace UnityEngine
             }
         }
 
-        public bool activeSelf => active;
-
         // An inactive parent hides its children.
         public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
