@@ -20,6 +20,14 @@ public class AlertManager : MonoBehaviour
         Delegates.onNewDogsSpawned += NewDogsAlert;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onRatingIncrease -= RatingUpAlert;
+        Delegates.onRatingDecrease -= RatingDownAlert;
+        Delegates.onNewDogsSpawned -= NewDogsAlert;
+    }
+
     void Update()
     {
         if (alertShowing)

@@ -42,6 +42,16 @@ public class DogController : MonoBehaviour
         infoPanel.SetActive(false);
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onRequestSpawned -= HideInfoPanel;
+        Delegates.onDogChosen -= HideInfoPanelHack;
+        Delegates.onSearchBegin -= ShowAdoptButton;
+        Delegates.onRequestClosed -= HideAdoptButtonHack;
+        Delegates.onRequestSpawned -= PlayRandomBark;
+    }
+
     // Put dog object into info panel
     void PopulateInfoPanel()
     {

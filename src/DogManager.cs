@@ -41,6 +41,15 @@ public class DogManager : MonoBehaviour
         SpawnDog(3);
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onDogClicked -= ToggleDogInfoPanel;
+        Delegates.onDogChosen -= RemoveDog;
+        Delegates.onAdoptionComplete -= CheckForVictory;
+        Delegates.afterRequestClosed -= MaybeSpawnDogs;
+    }
+
     // Generate a dog object and spawn it at a random location
     public void SpawnDog(int num = 0)
     {

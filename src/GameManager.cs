@@ -13,6 +13,12 @@ public class GameManager : MonoBehaviour
         Delegates.onSearchBegin += SetSearchTrue;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onSearchBegin -= SetSearchTrue;
+    }
+
     void SetSearchTrue()
     {
         searching = true;

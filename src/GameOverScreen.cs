@@ -18,6 +18,13 @@ public class GameOverScreen : MonoBehaviour
         Delegates.onFailureCondition += DoFailureScreen;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onVictoryCondition -= DoVictoryScreen;
+        Delegates.onFailureCondition -= DoFailureScreen;
+    }
+
     void PauseEverything()
     {
         // timeScale 0 stops deltaTime-based timers and WaitForSeconds coroutines. Update still

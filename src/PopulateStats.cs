@@ -25,6 +25,14 @@ public class PopulateStats : MonoBehaviour
         Delegates.afterRequestClosed += UpdateFailedCount;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onDogSpawned -= UpdateAvailableCount;
+        Delegates.afterRequestClosed -= UpdateRehomedCount;
+        Delegates.afterRequestClosed -= UpdateFailedCount;
+    }
+
     // Functions to update the count text
     private void UpdateAvailableCount()
     {

@@ -17,6 +17,12 @@ public class RatingBar : MonoBehaviour
         Delegates.onRatingUpdate += UpdateRatingBar;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onRatingUpdate -= UpdateRatingBar;
+    }
+
     private void UpdateRatingBar()
     {
         // Limiting the rating to between 0 and 5 stars

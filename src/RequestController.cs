@@ -33,6 +33,16 @@ public class RequestController : MonoBehaviour
         Delegates.onRequestClosed += HideDogPic;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onRequestSpawned -= PopulateRequest;
+        Delegates.onDogChosen -= AddDogToRequest;
+        Delegates.onDogChosen -= ShowAdoptionText;
+        Delegates.afterAdoptionComplete -= ShowBtns;
+        Delegates.onRequestClosed -= HideDogPic;
+    }
+
     void PopulateRequest()
     {
         nameText.text = request.name;

@@ -52,6 +52,21 @@ public class RequestManager : MonoBehaviour
         Delegates.onRequestClosed += CloseRequest;
     }
 
+    // The events are static and outlive this object, so leave them when it is destroyed.
+    void OnDestroy()
+    {
+        Delegates.onRequestSpawned -= ShowRequestUI;
+        Delegates.onSearchBegin -= HideRequestUI;
+        Delegates.onSearchBegin -= ShowTimer;
+        Delegates.onSearchTimerExpire -= HideTimer;
+        Delegates.onSearchTimerExpire -= AutoFailRequest;
+        Delegates.onDogChosen -= CompleteAdoption;
+        Delegates.onDogChosen -= HideTimerHack;
+        Delegates.onAdoptionComplete -= HideRequestUI;
+        Delegates.onAdoptionComplete -= InvokeRequestClosed;
+        Delegates.onRequestClosed -= CloseRequest;
+    }
+
     void Update()
     {
         // A new request is only timed while none is active. At most one exists, so

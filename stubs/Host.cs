@@ -167,13 +167,14 @@ namespace UnityEngine
             return new[] { obj }.Concat(obj.transform.children.ToArray().SelectMany(child => Tree(child.gameObject)));
         }
 
-        // Destroying a GameObject destroys its children and components.
+        // Destroying a GameObject destroys its children and components; those that woke get OnDestroy.
         static void Kill(Object obj)
         {
             if (obj is GameObject gameObject)
             {
                 foreach (GameObject part in Tree(gameObject).ToArray())
                 {
+                    part.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList().ForEach(b => Call(b, "OnDestroy"));
                     part.components.ForEach(c => c.destroyed = true);
                     part.destroyed = true;
                     objects.Remove(part);

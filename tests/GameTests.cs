@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game;
@@ -61,6 +63,36 @@ public class ScriptTests
         GameManager.poundRating = 5.5f;
         Delegates.onRatingUpdate();
         Assert.Equal(5f, GameManager.poundRating);
+    }
+
+    // A game left for the menu must not act on the next one, which counts its decline once.
+    [Fact]
+    public void ANewGameAfterTheMenuRunsAlone()
+    {
+        Scenes.Register();
+        NewGame();
+        Host.Play(50);
+        NewGame();
+        Host.Play(260);
+        Press("Decline");
+        Host.Play(110);
+        string failed = Host.Live<TMP_Text>().First(t => t.gameObject.name == "Failed").text;
+        SceneManager.LoadScene("MenuScene");
+        Host.Play(1);
+        Assert.Equal("1", failed);
+    }
+
+    static void NewGame()
+    {
+        SceneManager.LoadScene("MenuScene");
+        Host.Play(1);
+        Press("Play");
+    }
+
+    static void Press(string name)
+    {
+        Host.Live<Button>().First(b => b.gameObject.name == name).pressed = true;
+        Host.Play(1);
     }
 }
 
