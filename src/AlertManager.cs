@@ -74,6 +74,8 @@ public class AlertManager : MonoBehaviour
         alertText.text = text;
         ShowAlertText();
         alertShowing = true;
+        // Restarts the timer, so each alert shows for the full duration.
+        currentAlertLength = 0;
         // Every alert plays the same sound, including one that replaces an alert still showing.
         AudioManager.instance.Play("NewAlert");
     }
