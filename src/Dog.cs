@@ -41,8 +41,7 @@ public class Dog
     void RandomDogAge()
     {
         // The int overload of Random.Range excludes the upper bound, so age is 0 to 11.
-        int r = Random.Range(0, 12);
-        age = r;
+        age = Random.Range(0, 12);
     }
 
     // Generate a set of random attributes for the dog from a list of available attributes
